@@ -292,7 +292,7 @@ public class ClamCatch : MonoBehaviour
 
 	void CleanUp()
 	{
-		GameObject[] Otters = GameObject.FindGameObjectsWithTag("Otter");
+		GameObject[] Otters = GameObject.FindGameObjectsWithTag("Food");
 		for (int i = 0; i < Otters.Length; i++)
 		{
 			Destroy(Otters[i]);

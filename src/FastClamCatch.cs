@@ -263,11 +263,11 @@ public class FastClamCatch : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Removes items tagged Otter, Enemy and Life; Destroy takes effect at frame end.
+	/// Removes items tagged Food, Enemy and Life; Destroy takes effect at frame end.
 	/// </summary>
 	void CleanUp(){
 
-		GameObject[] otters = GameObject.FindGameObjectsWithTag ("Otter");
+		GameObject[] otters = GameObject.FindGameObjectsWithTag ("Food");
 		for (int i = 0; i < otters.Length; i++) {
 			Destroy (otters [i]);
 		}

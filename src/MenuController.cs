@@ -51,7 +51,7 @@ public class MenuController : MonoBehaviour {
     }
     public void LoadFastFood()
     {
-        SceneManager.LoadScene(3);
+        SceneManager.LoadScene(4);
 
     }
 
