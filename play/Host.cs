@@ -71,9 +71,10 @@ public static class Host
 	static void Show()
 	{
 		Console.WriteLine("scene " + Engine.sceneIndex);
+		Camera camera = Camera.main;
 		foreach (GameObject o in Engine.Scene)
 		{
-			Vector3 p = OnCanvas(o.transform) ? o.transform.position : Camera.main.WorldToScreenPoint(o.transform.position);
+			Vector3 p = OnCanvas(o.transform) ? o.transform.position : camera.WorldToScreenPoint(o.transform.position);
 			Sprite sprite = o.GetComponent<SpriteRenderer>()?.sprite;
 			Text text = o.GetComponent<Text>();
 			Console.WriteLine("  " + o.name + " [" + o.tag + "] at " + Math.Round(p.x) + " " + Math.Round(p.y) + (sprite ? " sprite " + sprite.name : "") + (text != null ? " text \"" + text.text + "\"" : ""));

@@ -115,11 +115,6 @@ namespace UnityEngine
 				foreach (MonoBehaviour b in target.components.OfType<MonoBehaviour>().ToArray()) Call(b, message, argument);
 		}
 
-		internal static void Awake(GameObject o)
-		{
-			foreach (MonoBehaviour b in o.components.OfType<MonoBehaviour>().ToArray()) Call(b, "Awake");
-		}
-
 		/// <summary>Calls a script's method by name, public or private, as Unity does; an exception is
 		/// logged and the frame goes on.</summary>
 		internal static object Call(MonoBehaviour b, string name, object argument = null)

@@ -30,7 +30,7 @@ namespace UnityEngine
 			copy.SetActive(template.activeSelf);
 			foreach (Component c in template.components.Where(c => !(c is Transform)))
 				copy.Attach(c.CloneTo(copy));
-			Engine.Awake(copy);
+			Engine.Message(copy, "Awake", null);
 			return copy as T;
 		}
 
