@@ -50,9 +50,12 @@ public static class Host
 		return float.Parse(word, CultureInfo.InvariantCulture);
 	}
 
-	/// <summary>What a UI button does: calls the public method of the scene's script that has it.</summary>
+	/// <summary>What a UI button on the screen does: calls the public method of the scene's script that
+	/// has it.</summary>
 	static void Click(string method)
 	{
+		if (!Array.Exists(Engine.Scene, o => o.name == method && OnCanvas(o.transform)))
+			throw new MissingMethodException("no button " + method + " on the screen");
 		foreach (GameObject o in Engine.Scene)
 		{
 			MonoBehaviour script = o.GetComponent<MonoBehaviour>();

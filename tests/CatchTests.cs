@@ -123,11 +123,13 @@ public class CatchTests
 		Host.Do("click ResumeGame");
 		Assert.Equal(1, Time.timeScale);
 		Assert.Null(Play.Find("PauseBg"));
+		Host.Do("key Escape");
 		Host.Do("click Restart");
 		Assert.Equal(new Vector3(0, -3, 0), Play.Find("CatchingOtter").transform.position);
 		Assert.Equal(0, Play.Script.score);
 		Assert.Equal(3, Play.Script.lives);
 		Assert.Equal(1, BannerView.onScreen);
+		Host.Do("key Escape");
 		Host.Do("click LoadMainMenu");
 		Assert.Equal(0, Engine.sceneIndex);
 		Assert.Equal(0, BannerView.onScreen);

@@ -7,6 +7,7 @@ public class HostTests
 	public void ShowListsWhatFallsInScreenPixels()
 	{
 		Play.Load(0);
+		Host.Do("click ShowFeedPanel");
 		Host.Do("click LoadEasy");
 		Host.Do("wait 3");
 		string screen = Play.Output(() => Host.Do("show"));
@@ -20,14 +21,31 @@ public class HostTests
 	[Theory]
 	[InlineData("jump")]
 	[InlineData("wait soon")]
-	[InlineData("click Nothing")]
+	[InlineData("click LoadEasy")]
 	public void UnreadableCommandGetsOneLineAndTheGameGoesOn(string command)
 	{
 		Play.Load(0);
 		string output = Play.Output(() => Host.Do(command));
 		Assert.StartsWith("error: " + command, output);
 		Assert.Single(output.Trim().Split('\n'));
+		Assert.Equal(0, Engine.sceneIndex);
+		Host.Do("click ShowFeedPanel");
 		Host.Do("click LoadEasy");
 		Assert.Equal(1, Engine.sceneIndex);
+	}
+
+	[Fact]
+	public void TheNextCommandMeetsALoadedSceneAsItsScriptsStartedIt()
+	{
+		Play.Load(0);
+		Host.Do("click ShowFeedPanel");
+		Host.Do("click LoadEasy");
+		string screen = Play.Output(() => Host.Do("show"));
+		Assert.Contains("ScoreDisplay [Untagged] at 60 920 text \"0\"", screen);
+		Assert.Contains("RightWall [Untagged] at 540 ", screen);
+		Assert.Contains("LeftWall [Untagged] at 0 ", screen);
+		Host.Do("click PauseGame");
+		Assert.Contains("banner destroyed", Play.Output(() => Host.Do("click LoadMainMenu")));
+		Assert.Equal(0, Engine.sceneIndex);
 	}
 }

@@ -29,6 +29,7 @@ public class MenuTests
 		Assert.NotNull(Play.Find("ExitBg"));
 		Host.Do("click ExitGameMenu");
 		Assert.Null(Play.Find("ExitBg"));
+		Host.Do("key Escape");
 		Host.Do("click Exit");
 		Assert.True(Engine.quit);
 	}
@@ -45,13 +46,14 @@ public class MenuTests
 	}
 
 	[Theory]
-	[InlineData("LoadEasy", 1, typeof(GameScript))]
-	[InlineData("LoadHard", 2, typeof(FastGameScript))]
-	[InlineData("LoadFood", 3, typeof(ClamCatch))]
-	[InlineData("LoadFastFood", 4, typeof(FastClamCatch))]
-	public void LoadOpensTheSceneOfItsMode(string method, int scene, Type script)
+	[InlineData("ShowFeedPanel", "LoadEasy", 1, typeof(GameScript))]
+	[InlineData("ShowFeedPanel", "LoadHard", 2, typeof(FastGameScript))]
+	[InlineData("ShowCollectPanel", "LoadFood", 3, typeof(ClamCatch))]
+	[InlineData("ShowCollectPanel", "LoadFastFood", 4, typeof(FastClamCatch))]
+	public void LoadOpensTheSceneOfItsMode(string panel, string method, int scene, Type script)
 	{
 		Play.Load(0);
+		Host.Do("click " + panel);
 		Host.Do("click " + method);
 		Assert.Equal(scene, Engine.sceneIndex);
 		Assert.Contains(Engine.Scene, o => o.GetComponent<MonoBehaviour>()?.GetType() == script);

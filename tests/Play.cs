@@ -19,7 +19,7 @@ static class Play
 		PlayerPrefs.path = Path.Combine(Path.GetTempPath(), "test-player-prefs.txt");
 	}
 
-	/// <summary>Loads a scene with no saved best score, as on a fresh install, and runs its first frame.</summary>
+	/// <summary>Loads a scene with no saved best score, as on a fresh install.</summary>
 	public static void Load(int index)
 	{
 		File.Delete(PlayerPrefs.path);
@@ -27,7 +27,6 @@ static class Play
 		Engine.quit = false;
 		BannerView.onScreen = 0;
 		Engine.Load(index);
-		Engine.Frame();
 	}
 
 	public static GameObject Find(string name)

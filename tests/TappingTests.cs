@@ -109,7 +109,6 @@ public class TappingTests
 		Assert.NotEqual(y, endOtter.position.y);
 
 		Engine.Load(scene);
-		Engine.Frame();
 		Play.Script.score = 3;
 		Play.Script.lives = 0;
 		Engine.Frame();
@@ -147,6 +146,7 @@ public class TappingTests
 		Assert.Equal(0, Play.Script.score);
 		Assert.Equal(3, Play.Script.lives);
 		Assert.Equal(1, BannerView.onScreen);
+		Host.Do("key Escape");
 		Host.Do("click LoadMainMenu");
 		Assert.Equal(0, Engine.sceneIndex);
 		Assert.Equal(0, BannerView.onScreen);

@@ -36,7 +36,8 @@ namespace UnityEngine
 			get { return objects.Where(o => o.activeInHierarchy).ToArray(); }
 		}
 
-		/// <summary>Drops the running scene and builds the one at this index of the build list.</summary>
+		/// <summary>Drops the running scene, builds the one at this index of the build list and runs its
+		/// first frame (Awake, Start, the first updates), as Unity does before the scene is seen.</summary>
 		public static void Load(int index)
 		{
 			foreach (GameObject o in objects) o.destroyed = true;
@@ -47,6 +48,7 @@ namespace UnityEngine
 			buildList[index]();
 			building = false;
 			foreach (MonoBehaviour b in Behaviours()) Call(b, "Awake");
+			Frame();
 		}
 
 		/// <summary>One frame: fixed steps (FixedUpdate, physics, triggers), Update, invokes,
