@@ -34,7 +34,7 @@ public class CameraController : MonoBehaviour
 	float pitchHighRange = 8f;
 
 	/// <summary>
-	/// Indexed by fingerId, so a sixth simultaneous finger (id 5 or more) throws IndexOutOfRange.
+	/// Indexed by fingerId; Update grows it when a higher finger id comes.
 	/// </summary>
 	Vector2[] touches  = new Vector2[5];
 	public float colThickness = 4;
@@ -56,6 +56,7 @@ public class CameraController : MonoBehaviour
 		// otter scores once.
 		if (Input.touchCount > 0) {
 			foreach (Touch touch in Input.touches) {
+				if (touch.fingerId >= touches.Length) Array.Resize (ref touches, touch.fingerId + 1);
 
 				touches[touch.fingerId] = Camera.main.ScreenToWorldPoint (touch.position);
 				if (touch.phase == TouchPhase.Began) {

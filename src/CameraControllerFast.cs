@@ -35,7 +35,7 @@ public class CameraControllerFast : MonoBehaviour
 	float pitchHighRange = 8f;
 
 	/// <summary>
-	/// Indexed by fingerId, so only finger ids 0 to 4 fit.
+	/// Indexed by fingerId; Update grows it when a higher finger id comes.
 	/// </summary>
 	Vector2[] touches  = new Vector2[5];
 	public float colThickness = 4;
@@ -55,6 +55,7 @@ public class CameraControllerFast : MonoBehaviour
 
 		if (Input.touchCount > 0) {
 			foreach (Touch touch in Input.touches) {
+				if (touch.fingerId >= touches.Length) Array.Resize (ref touches, touch.fingerId + 1);
 
 				touches[touch.fingerId] = Camera.main.ScreenToWorldPoint (touch.position);
 				// Acting only on Began keeps a held finger from scoring or losing lives every

@@ -66,7 +66,7 @@ public class CatchFood : MonoBehaviour
 			// pass through without being destroyed.
 			GetComponent<CapsuleCollider2D> ().enabled = false;
 			// Flashing runs until ResetInvulnerability stops it one second later.
-			StartCoroutine ("DamageIndicator", 0);
+			StartCoroutine ("DamageIndicator");
 			Invoke ("ResetInvulnerability", 1);
 
 		}

@@ -174,7 +174,10 @@ public class ClamCatch : MonoBehaviour
 			// an amplitude of floatStrength.
 			EndOtter.transform.position = new Vector3(EndOtter.transform.position.x, originalY + Mathf.Sin(Time.time) * floatStrength, EndOtter.transform.position.z);
 		}
+	}
 
+	void Update()
+	{
 		if (Input.GetKeyDown(KeyCode.Escape)) {
 			PauseGame ();
 		}

@@ -56,7 +56,7 @@ public class FastCatchFood : MonoBehaviour {
 			// The collider stays off for the window, so no trigger fires for the player until
 			// ResetInvulnerability.
 			GetComponent<CapsuleCollider2D> ().enabled = false;
-			StartCoroutine ("DamageIndicator", 0);
+			StartCoroutine ("DamageIndicator");
 			Invoke ("ResetInvulnerability", 1f);
 		}
 

@@ -152,7 +152,9 @@ public class FastClamCatch : MonoBehaviour {
 			// After game over the end-screen catcher bobs around the height saved in GameOver.
 			EndOtter.transform.position = new Vector3 (EndOtter.transform.position.x, originalY + Mathf.Sin (Time.time) * floatStrength, EndOtter.transform.position.z);
 		}
+	}
 
+	void Update(){
 		if (Input.GetKeyDown(KeyCode.Escape))
 		{
 			PauseGame ();

@@ -133,7 +133,9 @@ public class FastGameScript : MonoBehaviour {
 		} else {
 			EndOtter.transform.position = new Vector3 (EndOtter.transform.position.x, originalY + Mathf.Sin (Time.time) * floatStrength, EndOtter.transform.position.z);
 		}
+	}
 
+	void Update(){
 		if (Input.GetKeyDown(KeyCode.Escape))
 		{
 			PauseGame ();

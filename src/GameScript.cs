@@ -177,7 +177,10 @@ public class GameScript : MonoBehaviour
             // ran.
             EndOtter.transform.position = new Vector3(EndOtter.transform.position.x, originalY + Mathf.Sin(Time.time) * floatStrength, EndOtter.transform.position.z);
         }
+    }
 
+    void Update()
+    {
         if (Input.GetKeyDown(KeyCode.Escape))
         {
             PauseGame();
@@ -187,8 +190,8 @@ public class GameScript : MonoBehaviour
 
     public void PauseGame()
     {
-        // At timeScale 0 the invoked spawners and FixedUpdate stop too, so Escape is not polled
-        // while paused. Play resumes only through ResumeGame.
+        // At timeScale 0 the invoked spawners and FixedUpdate stop too; Escape, read in Update,
+        // only pauses again. Play resumes only through ResumeGame.
         Time.timeScale = 0;
 
         Text endScoreText = EndScoreDisplayPause.GetComponent<Text>();

@@ -24,7 +24,9 @@ public class MenuController : MonoBehaviour {
 
         // Sways ±0.25 units around the y read in Start.
         WelcomeOtter.transform.position = new Vector3(WelcomeOtter.transform.position.x, originalY + Mathf.Sin(Time.time) * floatStrength, WelcomeOtter.transform.position.z);
+	}
 
+	void Update () {
         if (Input.GetKeyDown(KeyCode.Escape))
         {
             ExitBg.SetActive(true);

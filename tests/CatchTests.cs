@@ -117,7 +117,7 @@ public class CatchTests
 		Host.Do("drag 400 300");
 		Engine.Run(3);
 		Play.Script.score = 2;
-		Host.Do("key Escape");
+		Play.KeyBetweenSteps("Escape");
 		Assert.Equal(0, Time.timeScale);
 		Assert.Equal("Score: 2", Play.Text("EndScoreDisplayPause"));
 		Host.Do("click ResumeGame");

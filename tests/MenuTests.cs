@@ -25,7 +25,7 @@ public class MenuTests
 	public void EscapeOpensTheExitDialogThatClosesOrQuits()
 	{
 		Play.Load(0);
-		Host.Do("key Escape");
+		Play.KeyBetweenSteps("Escape");
 		Assert.NotNull(Play.Find("ExitBg"));
 		Host.Do("click ExitGameMenu");
 		Assert.Null(Play.Find("ExitBg"));

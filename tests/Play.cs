@@ -66,6 +66,15 @@ static class Play
 		Host.Do(FormattableString.Invariant($"tap {p.x} {p.y}"));
 	}
 
+	/// <summary>Presses a key in a frame too short for a fixed step, as on a phone drawing 200 frames
+	/// a second.</summary>
+	public static void KeyBetweenSteps(string key)
+	{
+		Engine.frameTime = Engine.fixedStep / 4;
+		Host.Do("key " + key);
+		Engine.frameTime = Engine.fixedStep;
+	}
+
 	public static string Sprite(GameObject o)
 	{
 		return o.GetComponent<SpriteRenderer>().sprite.name;

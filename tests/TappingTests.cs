@@ -127,7 +127,7 @@ public class TappingTests
 		Play.Load(scene);
 		Engine.Run(3);
 		Play.Script.score = 2;
-		Host.Do("key Escape");
+		Play.KeyBetweenSteps("Escape");
 		GameObject falling = Play.Falling[0];
 		int count = Play.Falling.Length;
 		float y = falling.transform.position.y;

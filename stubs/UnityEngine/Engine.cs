@@ -15,6 +15,9 @@ namespace UnityEngine
 	public static class Engine
 	{
 		public const float fixedStep = 0.02f;
+		/// <summary>Real time a frame takes; shorter than fixedStep on a phone drawing more frames than
+		/// physics steps, when some frames run no fixed step.</summary>
+		public static float frameTime = fixedStep;
 		public static Action[] buildList = new Action[0];
 		public static int sceneIndex = -1;
 		public static bool quit;
@@ -44,6 +47,7 @@ namespace UnityEngine
 			objects.Clear(); destroying.Clear(); timers.Clear(); routines.Clear(); Physics2D.touching.Clear();
 			sceneIndex = index;
 			loading = -1;
+			fixedTime = 0;
 			building = true;
 			buildList[index]();
 			building = false;
@@ -55,9 +59,9 @@ namespace UnityEngine
 		/// coroutines, then the frame's destroys and scene load.</summary>
 		public static void Frame()
 		{
-			float dt = fixedStep * Time.timeScale;
+			float dt = frameTime * Time.timeScale;
 			Time.time += dt;
-			for (fixedTime += dt; fixedTime > fixedStep / 2; fixedTime -= fixedStep)
+			for (fixedTime += dt; fixedTime > fixedStep - 1e-4f; fixedTime -= fixedStep)
 			{
 				Time.deltaTime = fixedStep;
 				Send("FixedUpdate");
@@ -86,7 +90,7 @@ namespace UnityEngine
 		/// <summary>Runs frames for this many seconds of real time, or until the program quits.</summary>
 		public static void Run(float seconds)
 		{
-			for (int i = 0; i < Math.Round(seconds / fixedStep) && !quit; i++) Frame();
+			for (int i = 0; i < Math.Round(seconds / frameTime) && !quit; i++) Frame();
 		}
 
 		/// <summary>Takes an object out of the running scene, to be a template for Instantiate.</summary>

@@ -101,7 +101,7 @@ namespace UnityEngine
 
 		/// <summary>Runs the named IEnumerator method up to its first yield, then resumes it each
 		/// time its WaitForSeconds is over.</summary>
-		public void StartCoroutine(string methodName, object value)
+		public void StartCoroutine(string methodName, object value = null)
 		{
 			Engine.Routine r = new Engine.Routine { owner = this, name = methodName, steps = (System.Collections.IEnumerator)Engine.Call(this, methodName, value) };
 			Engine.routines.Add(r);
