@@ -215,7 +215,7 @@ public class ClamCatch : MonoBehaviour
 		} else {
 			foodCount += 1;
 
-			GameObject newFood = Instantiate(Food) as GameObject;
+			GameObject newFood = Instantiate(Food);
 
 			newFood.transform.position = new Vector3(UnityEngine.Random.Range(minXLocation, maxXLocation), 10, 0);
 			newFood.GetComponent<Rigidbody2D>().AddForce(transform.up * -1 * UnityEngine.Random.Range(minFallSpeed, maxFallSpeed));
@@ -229,7 +229,7 @@ public class ClamCatch : MonoBehaviour
 	}
 	void CreateLife()
 	{
-		GameObject newLife = Instantiate(Life) as GameObject;
+		GameObject newLife = Instantiate(Life);
 
 		newLife.transform.position = new Vector3(UnityEngine.Random.Range(minXLocation, maxXLocation), 10, 0);
 		newLife.GetComponent<Rigidbody2D>().AddForce(transform.up * -1 * UnityEngine.Random.Range(minFallSpeed, maxFallSpeed));
@@ -240,7 +240,7 @@ public class ClamCatch : MonoBehaviour
 	{
 		foodCount += 1;
 
-		GameObject newFastFood = Instantiate(FastFood) as GameObject;
+		GameObject newFastFood = Instantiate(FastFood);
 
 		newFastFood.transform.position = new Vector3(UnityEngine.Random.Range(minXLocation, maxXLocation), 10, 0);
 		// Falls with 1.25 times the current maximum push, with no random spread.
@@ -253,7 +253,7 @@ public class ClamCatch : MonoBehaviour
 		if (GatorsAdded && Gator && UnityEngine.Random.Range (0, 99) < 10) {
 			CreateGator();
 		} else {
-			GameObject newGarbage = Instantiate (Garbage) as GameObject;
+			GameObject newGarbage = Instantiate (Garbage);
 
 			newGarbage.transform.position = new Vector3 (UnityEngine.Random.Range (minXLocation, maxXLocation), 10, 0);
 			newGarbage.GetComponent<Rigidbody2D> ().AddForce (transform.up * -1 * UnityEngine.Random.Range (minFallSpeed, maxFallSpeed));
@@ -262,7 +262,7 @@ public class ClamCatch : MonoBehaviour
 
 	void CreateGator()
 	{
-		GameObject newGator = Instantiate(Gator) as GameObject;
+		GameObject newGator = Instantiate(Gator);
 
 		newGator.transform.position = new Vector3(UnityEngine.Random.Range(minXLocation, maxXLocation), 10, 0);
 		newGator.GetComponent<Rigidbody2D>().AddForce(transform.up * -1.25f * maxFallSpeed);

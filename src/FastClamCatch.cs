@@ -192,7 +192,7 @@ public class FastClamCatch : MonoBehaviour {
 			CreateLife ();
 		} else {
 			foodCount += 1;
-			GameObject food = Instantiate (Food) as GameObject;
+			GameObject food = Instantiate (Food);
 			food.transform.position = new Vector3 (Random.Range (minXLocation, maxXLocation), 10f, 0f);
 			food.GetComponent<Rigidbody2D> ().AddForce (transform.up * -1f * Random.Range(minFallSpeed, maxFallSpeed));
 			// The increase shrinks as foodCount grows: at 1 it is 2, at 32 it is 1.
@@ -202,14 +202,14 @@ public class FastClamCatch : MonoBehaviour {
 	}
 
 	void CreateLife(){
-		GameObject life = Instantiate (Life) as GameObject;
+		GameObject life = Instantiate (Life);
 		life.transform.position = new Vector3 (Random.Range (minXLocation, maxXLocation), 10f, 0f);
 		life.GetComponent<Rigidbody2D> ().AddForce (transform.up * -1f * Random.Range(minFallSpeed, maxFallSpeed));
 	}
 
 	void CreatefastFood(){
 		foodCount += 1;
-		GameObject food = Instantiate (FastFood) as GameObject;
+		GameObject food = Instantiate (FastFood);
 		food.transform.position = new Vector3 (Random.Range (minXLocation, maxXLocation), 10f, 0f);
 		// Fast items use 1.25 times the current max speed with no random spread.
 		food.GetComponent<Rigidbody2D> ().AddForce (transform.up * -1.25f * (maxFallSpeed));
@@ -221,7 +221,7 @@ public class FastClamCatch : MonoBehaviour {
 			CreateGator ();
 		} else {
 
-			GameObject garbage = Instantiate (Garbage) as GameObject;
+			GameObject garbage = Instantiate (Garbage);
 			garbage.transform.position = new Vector3 (Random.Range (minXLocation, maxXLocation), 10f, 0f);
 			garbage.GetComponent<Rigidbody2D> ().AddForce (transform.up * -1f * Random.Range(minFallSpeed, maxFallSpeed));
 		}
@@ -229,7 +229,7 @@ public class FastClamCatch : MonoBehaviour {
 
 	void CreateGator(){
 
-		GameObject garbage = Instantiate (Gator) as GameObject;
+		GameObject garbage = Instantiate (Gator);
 		garbage.transform.position = new Vector3 (Random.Range (minXLocation, maxXLocation), 10f, 0f);
 		garbage.GetComponent<Rigidbody2D> ().AddForce (transform.up * -1.25f * (maxFallSpeed));
 	}

@@ -166,7 +166,7 @@ public class FastGameScript : MonoBehaviour {
 			CreateLife ();
 		} else {
 			otterCount += 1;
-			GameObject Waterotter = Instantiate (Otter) as GameObject;
+			GameObject Waterotter = Instantiate (Otter);
 			Waterotter.transform.position = new Vector3 (Random.Range (minXLocation, maxXLocation), 10f, 0f);
 			Waterotter.GetComponent<Rigidbody2D> ().AddForce (transform.up * -1f * Random.Range(minFallSpeed, maxFallSpeed));
 			// Cube-root growth: step is 2 at count 1 and 1 at count 8, so speed-up fades faster
@@ -177,7 +177,7 @@ public class FastGameScript : MonoBehaviour {
 	}
 
 	void CreateLife(){
-		GameObject life = Instantiate (Life) as GameObject;
+		GameObject life = Instantiate (Life);
 		life.transform.position = new Vector3 (Random.Range (minXLocation, maxXLocation), 10f, 0f);
 		life.GetComponent<Rigidbody2D> ().AddForce (transform.up * -1f * Random.Range(minFallSpeed, maxFallSpeed));
 	}
@@ -185,7 +185,7 @@ public class FastGameScript : MonoBehaviour {
 	void CreateFastOtter(){
 		// Fast otters count toward the tier thresholds but do not raise fall speeds.
 		otterCount += 1;
-		GameObject waterOtter = Instantiate (FastOtter) as GameObject;
+		GameObject waterOtter = Instantiate (FastOtter);
 		waterOtter.transform.position = new Vector3 (Random.Range (minXLocation, maxXLocation), 10f, 0f);
 		waterOtter.GetComponent<Rigidbody2D> ().AddForce (transform.up * -1.25f * (maxFallSpeed));
 	}
@@ -196,7 +196,7 @@ public class FastGameScript : MonoBehaviour {
 			CreateFastFish ();
 		} else {
 			
-			GameObject fish = Instantiate (Fish) as GameObject;
+			GameObject fish = Instantiate (Fish);
 			fish.transform.position = new Vector3 (Random.Range (minXLocation, maxXLocation), 10f, 0f);
 			fish.GetComponent<Rigidbody2D> ().AddForce (transform.up * -1f * Random.Range(minFallSpeed, maxFallSpeed));
 		}
@@ -204,7 +204,7 @@ public class FastGameScript : MonoBehaviour {
 
 	void CreateFastFish(){
 
-		GameObject fish = Instantiate (FastFish) as GameObject;
+		GameObject fish = Instantiate (FastFish);
 		fish.transform.position = new Vector3 (Random.Range (minXLocation, maxXLocation), 10f, 0f);
 		fish.GetComponent<Rigidbody2D> ().AddForce (transform.up * -1.25f * (maxFallSpeed));
 	}
