@@ -295,10 +295,10 @@ public class ClamCatch : MonoBehaviour
 
 	void CleanUp()
 	{
-		GameObject[] Otters = GameObject.FindGameObjectsWithTag("Food");
-		for (int i = 0; i < Otters.Length; i++)
+		GameObject[] Foods = GameObject.FindGameObjectsWithTag("Food");
+		for (int i = 0; i < Foods.Length; i++)
 		{
-			Destroy(Otters[i]);
+			Destroy(Foods[i]);
 		}
 
 		GameObject[] Enemies = GameObject.FindGameObjectsWithTag("Enemy");

@@ -229,9 +229,9 @@ public class FastClamCatch : MonoBehaviour {
 
 	void CreateGator(){
 
-		GameObject garbage = Instantiate (Gator);
-		garbage.transform.position = new Vector3 (Random.Range (minXLocation, maxXLocation), 10f, 0f);
-		garbage.GetComponent<Rigidbody2D> ().AddForce (transform.up * -1.25f * (maxFallSpeed));
+		GameObject gator = Instantiate (Gator);
+		gator.transform.position = new Vector3 (Random.Range (minXLocation, maxXLocation), 10f, 0f);
+		gator.GetComponent<Rigidbody2D> ().AddForce (transform.up * -1.25f * (maxFallSpeed));
 	}
 
 
@@ -269,9 +269,9 @@ public class FastClamCatch : MonoBehaviour {
 	/// </summary>
 	void CleanUp(){
 
-		GameObject[] otters = GameObject.FindGameObjectsWithTag ("Food");
-		for (int i = 0; i < otters.Length; i++) {
-			Destroy (otters [i]);
+		GameObject[] food = GameObject.FindGameObjectsWithTag ("Food");
+		for (int i = 0; i < food.Length; i++) {
+			Destroy (food [i]);
 		}
 
 		GameObject[] garbage = GameObject.FindGameObjectsWithTag ("Enemy");
