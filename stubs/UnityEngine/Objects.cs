@@ -101,9 +101,9 @@ namespace UnityEngine
 
 		/// <summary>Runs the named IEnumerator method up to its first yield, then resumes it each
 		/// time its WaitForSeconds is over.</summary>
-		public void StartCoroutine(string methodName, object value = null)
+		public void StartCoroutine(string methodName)
 		{
-			Engine.Routine r = new Engine.Routine { owner = this, name = methodName, steps = (System.Collections.IEnumerator)Engine.Call(this, methodName, value) };
+			Engine.Routine r = new Engine.Routine { owner = this, name = methodName, steps = (System.Collections.IEnumerator)Engine.Call(this, methodName) };
 			Engine.routines.Add(r);
 			Engine.Resume(r);
 		}
