@@ -53,7 +53,7 @@ static class Play
 	/// <summary>A copy of one of the round script's prefabs, placed at x, y.</summary>
 	public static GameObject Spawn(string prefab, float x, float y, float speed = 0)
 	{
-		MonoBehaviour script = Find("GUI").GetComponent<MonoBehaviour>();
+		MonoBehaviour script = Script;
 		GameObject o = UnityEngine.Object.Instantiate((GameObject)script.GetType().GetField(prefab).GetValue(script));
 		o.transform.position = new Vector3(x, y, 0);
 		o.GetComponent<Rigidbody2D>().velocity = new Vector2(0, -speed);
